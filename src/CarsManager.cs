@@ -21,7 +21,7 @@ public class CarsManager : MonoBehaviour
     float rewards;
     void Start()
     {
-		// The balance is read once here, and both unlock methods subtract from this cached value.
+		// The balance is read once here; each unlock spends its price from it and stores what is left.
 		rewards = PlayerPrefs.GetFloat("TotalRewards");
     } 
 
@@ -60,7 +60,7 @@ public class CarsManager : MonoBehaviour
 	public void UnlockCar2()
 	{
 		// Stores the new balance, so 600 saved becomes 350.
-		PlayerPrefs.SetFloat("TotalRewards", rewards - 250);
+		PlayerPrefs.SetFloat("TotalRewards", rewards -= 250);
 		// Child order under Palet/Car2Image matters: children 0 and 2 are hidden and child 1 is
 		// shown.
 		carsMenu.transform.Find("Palet/Car2Image").GetChild(0).gameObject.SetActive(false);
@@ -72,7 +72,7 @@ public class CarsManager : MonoBehaviour
 
     public void UnlockCar3()
     {
-        PlayerPrefs.SetFloat("TotalRewards", rewards - 500);
+        PlayerPrefs.SetFloat("TotalRewards", rewards -= 500);
         carsMenu.transform.Find("Palet/Car3Image").GetChild(0).gameObject.SetActive(false);
         carsMenu.transform.Find("Palet/Car3Image").GetComponent<Button>().interactable = true;
         carsMenu.transform.Find("Palet/Car3Image").GetChild(1).gameObject.SetActive(true);

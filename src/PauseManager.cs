@@ -41,8 +41,8 @@ public class PauseManager : MonoBehaviour {
 	public void BackResume()
 	{
 		Time.timeScale = 1f;
-		// Car audio muted by Pause comes back only when the Sound setting is 2.
-		if (PlayerPrefs.GetInt ("Sound") == 2)
+		// Car audio muted by Pause comes back unless the Sound setting is 1 (muted).
+		if (PlayerPrefs.GetInt ("Sound") != 1)
         {
             foreach (AudioSource audio in player.GetComponent<RCC_CarControllerV3>().allAudioSources.transform.GetComponentsInChildren<AudioSource>())
             {

@@ -33,9 +33,9 @@ public class JobTests
         return output.ToString().Split('\n').Count(printed => printed.Trim() == line);
     }
 
-    static bool Muted(GameObject car)
+    static AudioSource[] CarAudio(GameObject car)
     {
-        return car.GetComponent<RCC_CarControllerV3>().allAudioSources.transform.GetComponentsInChildren<AudioSource>().All(audio => audio.mute);
+        return car.GetComponent<RCC_CarControllerV3>().allAudioSources.transform.GetComponentsInChildren<AudioSource>();
     }
 
     [Fact]
@@ -174,6 +174,14 @@ public class JobTests
     }
 
     [Fact]
+    public void UnlockingBothCarsSpendsFromTheBalanceLeft()
+    {
+        PlayerPrefs.SetFloat("TotalRewards", 750);
+        Run("CarsManager.UnlockCar2", "CarsManager.UnlockCar3");
+        Assert.Equal(0, PlayerPrefs.GetFloat("TotalRewards"));
+    }
+
+    [Fact]
     public void CitySetsUpTheChosenLevel()
     {
         CityLevelsManager city = Run("LevelsManager.Level8").Script<CityLevelsManager>();
@@ -199,13 +207,20 @@ public class JobTests
         Assert.Equal(0, Time.timeScale);
         Assert.True(pause.PauseMenu.activeSelf);
         Assert.False(pause.minimap.activeSelf);
-        Assert.True(Muted(pause.player));
+        Assert.True(CarAudio(pause.player).All(audio => audio.mute));
         Assert.Contains("AdsManager.ShowUnityAdmobHeyzap", output.ToString());
         host.Do("PauseManager.Restart");
         Assert.NotSame(pause, host.Script<PauseManager>());
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         host.Do("PauseManager.Home");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void ResumeUnmutesTheCarWhenSoundWasNeverSet()
+    {
+        Host host = Run("LevelsManager.Level1", "PauseManager.Pause", "PauseManager.BackResume");
+        Assert.False(CarAudio(host.Script<StartPointTrigger>().car).Any(audio => audio.mute));
     }
 
     [Fact]
@@ -216,7 +231,7 @@ public class JobTests
         Host host = Run("LevelsManager.Level1", "PauseManager.BackResume", "enter StartPoint", "wait 7");
         StartPointTrigger trigger = host.Script<StartPointTrigger>();
         Assert.Contains("RCC_MobileButtons.ChangeController 1", output.ToString());
-        Assert.True(Muted(trigger.car));
+        Assert.True(CarAudio(trigger.car).All(audio => audio.mute));
         Assert.Equal("07", GameObject.Find("Counter").GetComponent<Text>().text);
         host.Do("hit Police");
         Assert.Equal(177, trigger.car.GetComponent<RCC_CarControllerV3>().maxspeed);
