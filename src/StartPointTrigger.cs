@@ -46,9 +46,10 @@ public class StartPointTrigger : MonoBehaviour
             AdsManager.Instance.ShowUnityAdmobHeyzap();
 			timerRunning = false;
 			levelPassed = true;
-            // Progress stops growing at 10: a saved 4 becomes 5, while a saved 10 keeps the value
-            // read in Start.
-            if (PlayerPrefs.GetInt("SavedLevel") <= 9)
+            // Progress grows only when the level played is the first one not yet beaten: a saved 4
+            // becomes 5 on level 5, while a replay or a saved 10 keeps the value read in Start.
+            level = GameObject.Find("LevelManager").GetComponent<LevelsManager>().levelNumber;
+            if (PlayerPrefs.GetInt("SavedLevel") < level)
             {
                 lastLevel = PlayerPrefs.GetInt("SavedLevel") + 1;
             }

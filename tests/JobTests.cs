@@ -249,12 +249,13 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData(4, 5)]
-    [InlineData(10, 10)]
-    public void EndPointRaisesProgressByOneUpToTen(int saved, int expected)
+    [InlineData(5, 4, 5)]
+    [InlineData(1, 4, 4)]
+    [InlineData(10, 10, 10)]
+    public void EndPointRaisesProgressOnlyForTheFirstLevelNotYetBeaten(int level, int saved, int expected)
     {
         PlayerPrefs.SetInt("SavedLevel", saved);
-        StartPointTrigger trigger = Run("LevelsManager.Level1", "PauseManager.BackResume", "enter EndPoint").Script<StartPointTrigger>();
+        StartPointTrigger trigger = Run("LevelsManager.Level" + level, "PauseManager.BackResume", "enter EndPoint").Script<StartPointTrigger>();
         Assert.Equal(expected, PlayerPrefs.GetInt("SavedLevel"));
         Assert.True(trigger.levelComplete.activeInHierarchy);
         Assert.True(trigger.pcars[0].GetComponent<AudioSource>().mute);
