@@ -55,10 +55,10 @@ public class StartPointTrigger : MonoBehaviour
             }
             PlayerPrefs.SetInt("SavedLevel", lastLevel);
 			car.SetActive (false);
-			foreach (GameObject cars in pcars)
+			foreach (GameObject pcar in pcars)
 			{
-				if (cars.activeInHierarchy) {
-					cars.GetComponent<AudioSource> ().mute = true;
+				if (pcar.activeInHierarchy) {
+					pcar.GetComponent<AudioSource> ().mute = true;
 				}
 			}
 			sceneCamera.SetActive (true);
@@ -139,10 +139,10 @@ public class StartPointTrigger : MonoBehaviour
 			failCompleteCanvas.SetActive (true);
 			timeup.SetActive (true);
 			car.SetActive (false);
-			foreach (GameObject cars in pcars)
+			foreach (GameObject pcar in pcars)
 			{
-				if (cars.activeInHierarchy) {
-					cars.GetComponent<AudioSource> ().mute = true;
+				if (pcar.activeInHierarchy) {
+					pcar.GetComponent<AudioSource> ().mute = true;
 				}
 			}
 			sceneCamera.SetActive (true);
@@ -161,8 +161,7 @@ public class StartPointTrigger : MonoBehaviour
     {
         timer += Time.deltaTime;
         // Whole seconds, zero-padded to two digits, so 7.8 shows "07".
-        float times = Mathf.Floor(timer);
-        GameObject.Find("Counter").GetComponent<Text>().text = times.ToString("00");
+        GameObject.Find("Counter").GetComponent<Text>().text = Mathf.Floor(timer).ToString("00");
     }
 
     IEnumerator ShowMessage(GameObject obj, float delay)
