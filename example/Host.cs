@@ -182,17 +182,17 @@ public partial class Host
         string line = indent + o.name + (o.tag == "Untagged" ? "" : " #" + o.tag);
         foreach (Component component in o.components)
         {
-            if (component is Text)
+            if (component is Text text)
             {
-                line += " text=\"" + ((Text)component).text + "\"";
+                line += " text=\"" + text.text + "\"";
             }
-            else if (component is Button)
+            else if (component is Button button)
             {
-                line += " interactable=" + ((Button)component).interactable;
+                line += " interactable=" + button.interactable;
             }
-            else if (component is AudioSource)
+            else if (component is AudioSource audio)
             {
-                line += " muted=" + ((AudioSource)component).mute;
+                line += " muted=" + audio.mute;
             }
         }
         if (!transform.position.Equals(new Vector3()))
