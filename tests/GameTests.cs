@@ -7,12 +7,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of ../shared/DESIGN.md, each through the host as a user drives it.
-public class JobTests
+// What the game does, each through the host as a user drives it.
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         System.Console.SetOut(output);
         PlayerPrefs.DeleteAll();
